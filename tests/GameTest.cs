@@ -1,0 +1,98 @@
+// Each test starts the game afresh from the example's first scene and drives it with the example's
+// commands; the backend is the PlayFab stand-in, asked directly where a test checks what was saved.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Example;
+using PlayFab;
+using PlayFab.ClientModels;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public abstract class GameTest
+{
+    protected GameTest()
+    {
+        foreach (Type t in typeof(Player).Assembly.GetTypes().Where(t => !t.Name.StartsWith("<")))
+        {
+            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
+                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+            t.TypeInitializer?.Invoke(null, null);
+        }
+        Host.Reset();
+        Host.Output = null;
+        Commands.Print = Host.Log.Add;
+        Scenes.Register();
+    }
+
+    /// <summary>Loads the first scene, as Game.Start does once the host is ready.</summary>
+    protected static void Launch() { Host.LoadScene("loading"); }
+
+    protected static void Run(params string[] lines)
+    {
+        foreach (string line in lines) Commands.Run(line);
+    }
+
+    protected static T Get<T>(string name) { return Host.Newest(name).GetComponent<T>(); }
+    protected static Player Player { get { return Get<Player>("scriptSave"); } }
+    protected static bool Logged(string text) { return Host.Log.Any(l => l.Contains(text)); }
+    protected static bool Loaded(string scene) { return UnityEngine.SceneManagement.SceneManager.GetSceneByName(scene).isLoaded; }
+
+    /// <summary>Asks the backend directly and waits one frame for its answer.</summary>
+    protected static T Ask<T>(Action<Action<T>, Action<PlayFabError>> call)
+    {
+        T answer = default(T);
+        call(r => answer = r, e => throw new Exception(e.ErrorMessage));
+        Host.Frame();
+        return answer;
+    }
+
+    protected static Dictionary<string, string> SavedData()
+    {
+        return Ask<GetUserDataResult>((ok, fail) => PlayFabClientAPI.GetUserData(new GetUserDataRequest(), ok, fail)).Data.ToDictionary(p => p.Key, p => p.Value.Value);
+    }
+
+    protected static int SavedCrystals()
+    {
+        return Ask<GetUserInventoryResult>((ok, fail) => PlayFabClientAPI.GetUserInventory(new GetUserInventoryRequest(), ok, fail)).VirtualCurrency["CR"];
+    }
+
+    /// <summary>A returning player on this device, then the launch: saved data (terms accepted unless
+    /// said, the other flags False unless given), crystals, statistics and inventory items.</summary>
+    protected static void Returning(bool terms = true, int crystals = 0, string[] weapons = null, int lives = 0, int triples = 0,
+        Dictionary<string, int> statistics = null, Dictionary<string, string> flags = null)
+    {
+        PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = SystemInfo.deviceUniqueIdentifier, CreateAccount = true }, null, null);
+        var data = new Dictionary<string, string> { { "equippedWeapon", "Standard" }, { "insta", "False" }, { "terms", terms.ToString() }, { "credits", "False" } };
+        foreach (string key in new[] { "music", "soundFX", "vibrate", "leftHand", "randomWeapon", "locked", "starterPack", "noAds", "facebook" }) data[key] = "False";
+        foreach (var flag in flags ?? new Dictionary<string, string>()) data[flag.Key] = flag.Value;
+        PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = data }, null, null);
+        PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest
+        {
+            Statistics = (statistics ?? new Dictionary<string, int>()).Select(s => new StatisticUpdate { StatisticName = s.Key, Value = s.Value }).ToList()
+        }, null, null);
+        var items = (weapons ?? new string[0]).Select(w => ("Weapons", w)).ToList();
+        if (lives > 0) items.Add(("Accessories", "Extra Life"));
+        if (triples > 0) items.Add(("Accessories", "Triple Crystals"));
+        string[] more = Enumerable.Repeat("Extra Life", Math.Max(lives - 1, 0)).Concat(Enumerable.Repeat("Triple Crystals", Math.Max(triples - 1, 0))).ToArray();
+        PlayFabClientAPI.AddUserVirtualCurrency(new AddUserVirtualCurrencyRequest { Amount = crystals + items.Count + 50 * more.Length, VirtualCurrency = "CR" }, null, null);
+        foreach ((string catalog, string id) in items)
+            PlayFabClientAPI.PurchaseItem(new PurchaseItemRequest { CatalogVersion = catalog, ItemId = id, Price = 1, VirtualCurrency = "CR" }, null, null);
+        Host.Frame();
+        var inventory = Ask<GetUserInventoryResult>((ok, fail) => PlayFabClientAPI.GetUserInventory(new GetUserInventoryRequest(), ok, fail)).Inventory;
+        foreach (string id in more)
+            PlayFabClientAPI.ExecuteCloudScript(new ExecuteCloudScriptRequest { FunctionName = "buyConsumable", FunctionParameter = new { itemInstanceId = inventory.First(i => i.ItemId == id).ItemInstanceId } }, null, null);
+        Host.Frame();
+        Launch();
+    }
+
+    /// <summary>A new player signs in as a guest, accepts the terms and plays as guest: the menu opens.</summary>
+    protected static void ToMenu()
+    {
+        Launch();
+        Run("frames 10", "send terms CheckButton", "send terms AcceptButton", "frames 2", "send terms PlayAsGuest", "frames 30");
+    }
+}
