@@ -234,6 +234,7 @@ public class BoomerangScript : MonoBehaviour
             if (Vector2.Distance(transform.position, boomList[i].transform.position) < 0.725f)
             {
                 result = true;
+                break;
             }
             else
             {

@@ -12,9 +12,18 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class GameTest
+public abstract class GameTest : IDisposable
 {
-    protected GameTest()
+    protected GameTest() { Fresh(); }
+
+    /// <summary>No script may have thrown during a test.</summary>
+    public void Dispose()
+    {
+        Assert.DoesNotContain(Host.Log, line => line.StartsWith("EXCEPTION") || line.StartsWith("ERROR"));
+    }
+
+    /// <summary>A new process, as far as the game can tell: its statics, the engine and the stand-ins.</summary>
+    protected static void Fresh()
     {
         foreach (Type t in typeof(Player).Assembly.GetTypes().Where(t => !t.Name.StartsWith("<")))
         {
@@ -63,7 +72,7 @@ public abstract class GameTest
     /// <summary>A returning player on this device, then the launch: saved data (terms accepted unless
     /// said, the other flags False unless given), crystals, statistics and inventory items.</summary>
     protected static void Returning(bool terms = true, int crystals = 0, string[] weapons = null, int lives = 0, int triples = 0,
-        Dictionary<string, int> statistics = null, Dictionary<string, string> flags = null)
+        Dictionary<string, int> statistics = null, Dictionary<string, string> flags = null, bool randomWeapons = false)
     {
         PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = SystemInfo.deviceUniqueIdentifier, CreateAccount = true }, null, null);
         var data = new Dictionary<string, string> { { "equippedWeapon", "Standard" }, { "insta", "False" }, { "terms", terms.ToString() }, { "credits", "False" } };
@@ -77,6 +86,7 @@ public abstract class GameTest
         var items = (weapons ?? new string[0]).Select(w => ("Weapons", w)).ToList();
         if (lives > 0) items.Add(("Accessories", "Extra Life"));
         if (triples > 0) items.Add(("Accessories", "Triple Crystals"));
+        if (randomWeapons) items.Add(("Accessories", "Random Weapons"));
         string[] more = Enumerable.Repeat("Extra Life", Math.Max(lives - 1, 0)).Concat(Enumerable.Repeat("Triple Crystals", Math.Max(triples - 1, 0))).ToArray();
         PlayFabClientAPI.AddUserVirtualCurrency(new AddUserVirtualCurrencyRequest { Amount = crystals + items.Count + 50 * more.Length, VirtualCurrency = "CR" }, null, null);
         foreach ((string catalog, string id) in items)
@@ -92,7 +102,32 @@ public abstract class GameTest
     /// <summary>A new player signs in as a guest, accepts the terms and plays as guest: the menu opens.</summary>
     protected static void ToMenu()
     {
-        Launch();
+        if (!Loaded("loading")) Launch();
         Run("frames 10", "send terms CheckButton", "send terms AcceptButton", "frames 2", "send terms PlayAsGuest", "frames 30");
+    }
+
+    /// <summary>From the menu, the play button: the game scene, its accessories panel closed unless said.</summary>
+    protected static void ToGame(bool close = true)
+    {
+        ToMenu();
+        Run("send playButton ButtonPlay", "send playButton OnClickButtonChangeScene", "frames 3");
+        if (close) Run("send accessoriesPanel CloseClick");
+    }
+
+    /// <summary>Flights, in frames, that stick boomerangs far enough apart on the motionless slime.</summary>
+    protected static readonly int[] Flights = { 1, 4, 8, 12, 16, 20, 24, 28 };
+
+    /// <summary>Throws the boomerang and lets it fly that many frames before it meets the collider.</summary>
+    protected static void Hit(int flight, string collider = "Collider")
+    {
+        Run("tap", "frames " + flight, "collide Weapon " + collider, "frames 1");
+    }
+
+    /// <summary>Every boomerang hits the slime at its own spot, then the death animation's events.</summary>
+    protected static void WinStage(string collider = "Collider")
+    {
+        var controller = Get<GameController>("GameController");
+        for (int i = 0; !controller.death; i++) Hit(Flights[i], collider);
+        Run("send Body StartAnim", "send Body ThrowObjects", "send Body EndAnimation", "frames 2");
     }
 }
