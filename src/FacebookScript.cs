@@ -98,9 +98,9 @@ public class FacebookScript : MonoBehaviour
             FriendsText.text = string.Empty;
             foreach (var dict in friendsList)
             {
-                // Names are joined with no separator, and the list holds only friends who also
+                // Each name ends with a line break, and the list holds only friends who also
                 // granted this app access.
-                FriendsText.text += ((Dictionary<string, object>)dict)["name"];
+                FriendsText.text += ((Dictionary<string, object>)dict)["name"] + "\n";
             }
         });
     }

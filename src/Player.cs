@@ -107,9 +107,9 @@ public class Player : MonoBehaviour {
 					notBuyedItemsRare =  new List<string>(){"Azulinho","Blessrang","Broomrang","Carrot","Foil","Fork","Gelimar","Grassrang","Halberd","Mace","Stone Sword","Tooth","Toothpick","Joustarang","Canonrang","Lenrang"};
 					notBuyedItemsLegendary  =  new List<string>(){"LD_Boat", "LD_Darugon", "LD_Demon", "LD_Dragon", "LD_Firerang", "LD_Flower",  "LD_Thunderang", "LD_Kukri",  "LD_Octrang",  "LD_Scythe", "LD_Standartrang", "LD_Tomahawk",  "LD_Trident", "LD_Unicorn", "LD_Viking", "LD_Wings"  };
 					for (int i = 0; i < buyedItems.Count; i++){
-						for (int l = 0; l < result.Inventory.Count; l++){
-							if (buyedItems[i] == result.Inventory[l].DisplayName) { break; }
-							if (l == result.Inventory.Count - 1) {
+						for (int l = 0; l <= result.Inventory.Count; l++){
+							if (l < result.Inventory.Count && buyedItems[i] == result.Inventory[l].DisplayName) { break; }
+							if (l == result.Inventory.Count) {
 								if (notBuyedItemsCommon.Contains(buyedItems[i])){
 									
 									notBuyedItemsCommon.Remove(buyedItems[i]);

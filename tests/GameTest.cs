@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Example;
+using Facebook.Unity;
 using PlayFab;
 using PlayFab.ClientModels;
 using UnityEngine;
@@ -22,15 +23,15 @@ public abstract class GameTest : IDisposable
         Assert.DoesNotContain(Host.Log, line => line.StartsWith("EXCEPTION") || line.StartsWith("ERROR"));
     }
 
+    /// <summary>The game's statics as the process started with them.</summary>
+    static readonly List<(FieldInfo, object)> initialStatics = typeof(Player).Assembly.GetTypes().Where(t => !t.Name.StartsWith("<"))
+        .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
+        .Where(f => !f.IsLiteral && !f.IsInitOnly).Select(f => (f, f.GetValue(null))).ToList();
+
     /// <summary>A new process, as far as the game can tell: its statics, the engine and the stand-ins.</summary>
     protected static void Fresh()
     {
-        foreach (Type t in typeof(Player).Assembly.GetTypes().Where(t => !t.Name.StartsWith("<")))
-        {
-            foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic).Where(f => !f.IsLiteral && !f.IsInitOnly))
-                f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-            t.TypeInitializer?.Invoke(null, null);
-        }
+        foreach ((FieldInfo field, object value) in initialStatics) field.SetValue(null, value);
         Host.Reset();
         Host.Output = null;
         Commands.Print = Host.Log.Add;
@@ -75,10 +76,7 @@ public abstract class GameTest : IDisposable
         Dictionary<string, int> statistics = null, Dictionary<string, string> flags = null, bool randomWeapons = false)
     {
         PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = SystemInfo.deviceUniqueIdentifier, CreateAccount = true }, null, null);
-        var data = new Dictionary<string, string> { { "equippedWeapon", "Standard" }, { "insta", "False" }, { "terms", terms.ToString() }, { "credits", "False" } };
-        foreach (string key in new[] { "music", "soundFX", "vibrate", "leftHand", "randomWeapon", "locked", "starterPack", "noAds", "facebook" }) data[key] = "False";
-        foreach (var flag in flags ?? new Dictionary<string, string>()) data[flag.Key] = flag.Value;
-        PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = data }, null, null);
+        Save(terms, flags);
         PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest
         {
             Statistics = (statistics ?? new Dictionary<string, int>()).Select(s => new StatisticUpdate { StatisticName = s.Key, Value = s.Value }).ToList()
@@ -97,6 +95,29 @@ public abstract class GameTest : IDisposable
             PlayFabClientAPI.ExecuteCloudScript(new ExecuteCloudScriptRequest { FunctionName = "buyConsumable", FunctionParameter = new { itemInstanceId = inventory.First(i => i.ItemId == id).ItemInstanceId } }, null, null);
         Host.Frame();
         Launch();
+    }
+
+    static void Save(bool terms, Dictionary<string, string> flags)
+    {
+        var data = new Dictionary<string, string> { { "equippedWeapon", "Standard" }, { "insta", "False" }, { "terms", terms.ToString() }, { "credits", "False" } };
+        foreach (string key in new[] { "music", "soundFX", "vibrate", "leftHand", "randomWeapon", "locked", "starterPack", "noAds", "facebook" }) data[key] = "False";
+        foreach (var flag in flags ?? new Dictionary<string, string>()) data[flag.Key] = flag.Value;
+        PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = data }, null, null);
+    }
+
+    /// <summary>The Facebook stand-in user's game account, with saved data, crystals and a gift unlock
+    /// year of 2030; then the
+    /// user signs out of Facebook, as on a new device.</summary>
+    protected static void FacebookAccount(string equipped, int crystals)
+    {
+        FB.LogInWithReadPermissions(null, null);
+        Host.Frame();
+        PlayFabClientAPI.LoginWithFacebook(new LoginWithFacebookRequest { AccessToken = AccessToken.CurrentAccessToken.TokenString, CreateAccount = true }, null, null);
+        Save(true, new Dictionary<string, string> { { "equippedWeapon", equipped } });
+        PlayFabClientAPI.AddUserVirtualCurrency(new AddUserVirtualCurrencyRequest { Amount = crystals, VirtualCurrency = "CR" }, null, null);
+        PlayFabClientAPI.UpdatePlayerStatistics(new UpdatePlayerStatisticsRequest { Statistics = new List<StatisticUpdate> { new StatisticUpdate { StatisticName = "Year", Value = 2030 } } }, null, null);
+        Host.Frame();
+        FB.LogOut();
     }
 
     /// <summary>A new player signs in as a guest, accepts the terms and plays as guest: the menu opens.</summary>
