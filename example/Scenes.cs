@@ -2,8 +2,10 @@
 // the scripts need and named as the scripts find them. The inspector's values are set here. Missing
 // art and sound are blank placeholders: a Sprite or AudioClip with a name.
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using PlayFab.ClientModels;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -11,12 +13,17 @@ namespace Example
 {
     public static class Scenes
     {
-        /// <summary>"Standard" and the weapons of Player's not-bought lists.</summary>
+        /// <summary>"Standard", then the common, rare and legendary weapons of Player's not-bought
+        /// lists as its inventory load fills them for an empty inventory.</summary>
         public static string[][] WeaponTiers;
 
         public static void Register()
         {
             Player lists = Host.Prefab(() => new GameObject("weaponLists", typeof(Player))).GetComponent<Player>();
+            typeof(Player).GetMethod("InventorySuccess", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(lists, new object[]
+            {
+                new GetUserInventoryResult { Inventory = new List<ItemInstance>(), VirtualCurrency = new Dictionary<string, int> { { "CR", 0 } } }
+            });
             WeaponTiers = new[] { new[] { "Standard" }, lists.notBuyedItemsCommon.ToArray(), lists.notBuyedItemsRare.ToArray(), lists.notBuyedItemsLegendary.ToArray() };
             Host.RegisterScene("loading", Loading);
             Host.RegisterScene("playerData", PlayerData);

@@ -176,26 +176,21 @@ public class AccessoryButton : MonoBehaviour
           confirmPanel.SetActive(false);
           confirmRandom = false;
           player.coin -= RandomPrice;
+          soundFX.btCashStore();
+          randomIndicator.SetActive(true);
+          randomPriceIcon.SetActive(false);
 
+          if (acessoriesInfo.randomWeapon)
+          {
+            randomIndicator.transform.GetChild(0).GetComponent<Image>().sprite = on;
+            onOffTXT.text = "ON";
+          }
+          else
+          {
+            randomIndicator.transform.GetChild(0).GetComponent<Image>().sprite = off;
+            onOffTXT.text = ("OFF");
+          }
         }, error => Debug.Log(error.GenerateErrorReport()));
-        // These UI updates run straight after the request is sent, before its result arrives, so
-        // they also run when the purchase fails.
-        soundFX.btCashStore();
-        randomIndicator.SetActive(true);
-        randomPriceIcon.SetActive(false);
-
-        // At this point randomWeapon still holds its pre-purchase value because the callback has
-        // not run yet.
-        if (acessoriesInfo.randomWeapon)
-        {
-          randomIndicator.transform.GetChild(0).GetComponent<Image>().sprite = on;
-          onOffTXT.text = "ON";
-        }
-        else
-        {
-          randomIndicator.transform.GetChild(0).GetComponent<Image>().sprite = off;
-          onOffTXT.text = ("OFF");
-        }
       }
       else
       {

@@ -159,6 +159,7 @@ namespace PlayFab
         {
             Answer("PurchaseItem", () =>
             {
+                if (string.IsNullOrEmpty(request.ItemId)) throw new Refusal("No item to purchase");
                 Charge(request.VirtualCurrency, request.Price);
                 return new PurchaseItemResult
                 {
