@@ -28,7 +28,7 @@ public class PlayFabFacebookLogin : MonoBehaviour
         });
     }
 
-    //Mostra os prêmios que ainda podem ser pegos
+    // Shows the prizes still to take: each while the player has not taken it.
     public void UpdatePrizes()
     {
         instaPrize.SetActive(!player.insta);

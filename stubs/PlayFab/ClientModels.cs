@@ -4,9 +4,9 @@ using System.Collections.Generic;
 
 namespace PlayFab.ClientModels
 {
-    public class LoginWithCustomIDRequest { public string TitleId; public string CustomId; public bool? CreateAccount; }
+    public class LoginWithCustomIDRequest { public string CustomId; public bool? CreateAccount; }
     public class LoginWithFacebookRequest { public string TitleId; public string AccessToken; public bool? CreateAccount; }
-    public class LoginResult { public string PlayFabId; public bool NewlyCreated; }
+    public class LoginResult { public string PlayFabId; }
 
     public class UpdateUserDataRequest { public Dictionary<string, string> Data; }
     public class UpdateUserDataResult { }
@@ -26,7 +26,6 @@ namespace PlayFab.ClientModels
         public string ItemId;
         public string ItemInstanceId;
         public string DisplayName;
-        public string CatalogVersion;
         public int? RemainingUses;
 
         internal ItemInstance Copy() { return (ItemInstance)MemberwiseClone(); }
@@ -36,19 +35,19 @@ namespace PlayFab.ClientModels
     public class GetUserInventoryResult { public List<ItemInstance> Inventory; public Dictionary<string, int> VirtualCurrency; }
 
     public class AddUserVirtualCurrencyRequest { public int Amount; public string VirtualCurrency; }
-    public class ModifyUserVirtualCurrencyResult { public string VirtualCurrency; public int BalanceChange; public int Balance; }
+    public class ModifyUserVirtualCurrencyResult { }
 
     public class PurchaseItemRequest { public string CatalogVersion; public string ItemId; public int Price; public string VirtualCurrency; }
     public class PurchaseItemResult { public List<ItemInstance> Items; }
     public class ConsumeItemRequest { public int ConsumeCount; public string ItemInstanceId; }
-    public class ConsumeItemResult { public string ItemInstanceId; public int RemainingUses; }
+    public class ConsumeItemResult { public int RemainingUses; }
 
     public class ExecuteCloudScriptRequest { public string FunctionName; public object FunctionParameter; }
-    public class ExecuteCloudScriptResult { public string FunctionName; public object FunctionResult; }
+    public class ExecuteCloudScriptResult { public object FunctionResult; }
 
     public class GetTimeRequest { }
     public class GetTimeResult { public DateTime Time; }
 
     public class UpdateUserTitleDisplayNameRequest { public string DisplayName; }
-    public class UpdateUserTitleDisplayNameResult { public string DisplayName; }
+    public class UpdateUserTitleDisplayNameResult { }
 }

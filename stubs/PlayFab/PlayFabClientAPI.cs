@@ -18,7 +18,6 @@ namespace PlayFab
     public class PlayFabError
     {
         public string ApiEndpoint;
-        public int HttpCode;
         public string ErrorMessage;
         public Dictionary<string, List<string>> ErrorDetails = new Dictionary<string, List<string>>();
 
@@ -63,7 +62,7 @@ namespace PlayFab
                 try { result = work(); }
                 catch (Refusal r)
                 {
-                    errorCallback?.Invoke(new PlayFabError { ApiEndpoint = "/Client/" + api, HttpCode = 400, ErrorMessage = r.Message });
+                    errorCallback?.Invoke(new PlayFabError { ApiEndpoint = "/Client/" + api, ErrorMessage = r.Message });
                     return;
                 }
                 resultCallback?.Invoke(result);
@@ -76,11 +75,10 @@ namespace PlayFab
 
         static LoginResult Login(string key, bool? create)
         {
-            bool created = !byLogin.ContainsKey(key);
-            if (created && create != true) throw new Refusal("User not found");
-            if (created) byLogin[key] = new Account { id = NewId() };
+            if (!byLogin.ContainsKey(key) && create != true) throw new Refusal("User not found");
+            if (!byLogin.ContainsKey(key)) byLogin[key] = new Account { id = NewId() };
             session = byLogin[key];
-            return new LoginResult { PlayFabId = session.id, NewlyCreated = created };
+            return new LoginResult { PlayFabId = session.id };
         }
 
         public static void LoginWithCustomID(LoginWithCustomIDRequest request, Action<LoginResult> resultCallback, Action<PlayFabError> errorCallback)
@@ -149,7 +147,7 @@ namespace PlayFab
             Answer("AddUserVirtualCurrency", () =>
             {
                 Charge(request.VirtualCurrency, -request.Amount);
-                return new ModifyUserVirtualCurrencyResult { VirtualCurrency = "CR", BalanceChange = request.Amount, Balance = Me.crystals };
+                return new ModifyUserVirtualCurrencyResult();
             }, resultCallback, errorCallback);
         }
 
@@ -163,7 +161,7 @@ namespace PlayFab
                 Charge(request.VirtualCurrency, request.Price);
                 return new PurchaseItemResult
                 {
-                    Items = new List<ItemInstance> { Grant(request.ItemId, request.CatalogVersion != "Accessories", request.CatalogVersion).Copy() }
+                    Items = new List<ItemInstance> { Grant(request.ItemId, request.CatalogVersion != "Accessories").Copy() }
                 };
             }, resultCallback, errorCallback);
         }
@@ -176,7 +174,7 @@ namespace PlayFab
                 if (item.RemainingUses < request.ConsumeCount) throw new Refusal("Not enough uses left");
                 item.RemainingUses -= request.ConsumeCount;
                 if (item.RemainingUses == 0) Me.items.Remove(item);
-                return new ConsumeItemResult { ItemInstanceId = item.ItemInstanceId, RemainingUses = item.RemainingUses.Value };
+                return new ConsumeItemResult { RemainingUses = item.RemainingUses.Value };
             }, resultCallback, errorCallback);
         }
 
@@ -191,7 +189,7 @@ namespace PlayFab
             Answer("UpdateUserTitleDisplayName", () =>
             {
                 Me.displayName = request.DisplayName;
-                return new UpdateUserTitleDisplayNameResult { DisplayName = request.DisplayName };
+                return new UpdateUserTitleDisplayNameResult();
             }, resultCallback, errorCallback);
         }
 
@@ -212,10 +210,10 @@ namespace PlayFab
                     case "GrantCommonWeapon":
                     case "GrantRareWeapon":
                     case "GrantLegendaryWeapon":
-                        foreach (JToken name in p["buyedItemId"] ?? p["weapon"]) Grant((string)name, true, request.FunctionName.Substring(5));
+                        foreach (JToken name in p["buyedItemId"] ?? p["weapon"]) Grant((string)name, true);
                         break;
                     case "GrantAccessory":
-                        result = Grant((string)p["IdSelected"][0], false, "Accessories").ItemInstanceId;
+                        result = Grant((string)p["IdSelected"][0], false).ItemInstanceId;
                         break;
                     case "revokeItem":
                         Me.items.Remove(Item((string)p["itemInstanceId"]));
@@ -232,7 +230,7 @@ namespace PlayFab
                     default:
                         throw new Refusal("No cloud function named " + request.FunctionName);
                 }
-                return new ExecuteCloudScriptResult { FunctionName = request.FunctionName, FunctionResult = result };
+                return new ExecuteCloudScriptResult { FunctionResult = result };
             }, resultCallback, errorCallback);
         }
 
@@ -243,9 +241,9 @@ namespace PlayFab
             Me.crystals -= amount;
         }
 
-        static ItemInstance Grant(string itemId, bool weapon, string catalog)
+        static ItemInstance Grant(string itemId, bool weapon)
         {
-            var item = new ItemInstance { ItemId = itemId, ItemInstanceId = NewId(), DisplayName = weapon ? itemId : null, CatalogVersion = catalog, RemainingUses = 1 };
+            var item = new ItemInstance { ItemId = itemId, ItemInstanceId = NewId(), DisplayName = weapon ? itemId : null, RemainingUses = 1 };
             Me.items.Add(item);
             return item;
         }

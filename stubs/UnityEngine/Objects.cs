@@ -29,11 +29,6 @@ namespace UnityEngine
         /// <summary>Removes the object at the end of the frame.</summary>
         public static void Destroy(Object obj) { Host.Destroy(obj); }
 
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return Host.Instantiate(original, null, null, null);
-        }
-
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             return Host.Instantiate(original, position, rotation, null);
@@ -52,8 +47,6 @@ namespace UnityEngine
         [NonSerialized] internal SceneManagement.SceneData scene;
         public string tag = "Untagged";
 
-        public GameObject(string name) : this(name, new Type[0]) { }
-
         /// <summary>Passing typeof(RectTransform) gives the object a RectTransform, as in Unity.</summary>
         public GameObject(string name, params Type[] components)
         {
@@ -64,7 +57,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get { return (Transform)components[0]; } }
-        public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return active; } }
 
         public bool activeInHierarchy
@@ -149,7 +141,7 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return owner; } internal set { owner = value; } }
         public Transform transform { get { return owner.transform; } }
-        public string tag { get { return owner.tag; } set { owner.tag = value; } }
+        public string tag { get { return owner.tag; } }
         public override string name { get { return owner.name; } set { owner.name = value; } }
         public T GetComponent<T>() { return owner.GetComponent<T>(); }
     }

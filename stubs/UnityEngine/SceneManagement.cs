@@ -14,7 +14,6 @@ namespace UnityEngine.SceneManagement
     {
         internal SceneData data;
 
-        public string name { get { return data?.name; } }
         public bool isLoaded { get { return data != null && data.loaded; } }
     }
 

@@ -8,7 +8,6 @@ namespace UnityEngine
         /// <summary>Each frame lasts 0.02 s of real time, scaled by timeScale.</summary>
         public static float deltaTime { get { return 0.02f * timeScale; } }
         public static float timeScale = 1;
-        public static float time { get { return (float)Host.scaledTime; } }
     }
 
     public struct Touch
