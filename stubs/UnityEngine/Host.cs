@@ -321,7 +321,7 @@ namespace UnityEngine
         }
 
         /// <summary>A coroutine stops when its object is no longer active.</summary>
-        internal static void StopCoroutinesBelow(GameObject g)
+        internal static void StopInactiveCoroutines()
         {
             routines.RemoveAll(r => !r.owner.gameObject.activeInHierarchy);
         }

@@ -69,7 +69,7 @@ namespace UnityEngine
             bool was = activeInHierarchy;
             active = value;
             if (!was && activeInHierarchy) Host.Awaken(this);
-            if (was && !activeInHierarchy) Host.StopCoroutinesBelow(this);
+            if (was && !activeInHierarchy) Host.StopInactiveCoroutines();
         }
 
         /// <summary>No type constraint, as in Unity: a type that is not a component gives null.</summary>
@@ -198,7 +198,7 @@ namespace UnityEngine
             if (!(newParent is null)) newParent.children.Add(this);
             if (worldPositionStays) position = world;
             if (!was && gameObject.activeInHierarchy) Host.Awaken(gameObject);
-            if (was && !gameObject.activeInHierarchy) Host.StopCoroutinesBelow(gameObject);
+            if (was && !gameObject.activeInHierarchy) Host.StopInactiveCoroutines();
         }
 
         public void Rotate(Vector3 eulers) { rotation = rotation * Quaternion.Euler(eulers.x, eulers.y, eulers.z); }
