@@ -109,7 +109,8 @@ namespace UnityEngine
             return Live().LastOrDefault(g => g.name == name && g.activeInHierarchy && !ReferenceEquals(g, except));
         }
 
-        internal static IEnumerable<GameObject> Live() { return objects.Where(g => !g.destroyed).ToList(); }
+        /// <summary>The objects not yet destroyed: a destroyed one leaves the list when it dies.</summary>
+        internal static IEnumerable<GameObject> Live() { return objects; }
 
         internal static void Write(string line)
         {
