@@ -172,8 +172,7 @@ public class GameRulesTests : GameTest
         var records = Get<Highscore>("records");
         Assert.True(records.newRecordScore.activeSelf && records.newRecordWave.activeSelf);
         Assert.Equal((10, 2, 8), (Player.savedScore, Player.savedWaveScore, Player.savedStageScore));
-        var statistics = Ask<GetPlayerStatisticsResult>((ok, fail) => PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest(), ok, fail)).Statistics;
-        Assert.Equal(new[] { 10, 2, 8 }, new[] { "highscore", "waveHighscore", "stageHighscore" }.Select(n => statistics.Single(s => s.StatisticName == n).Value));
+        Assert.Equal(new[] { 10, 2, 8 }, new[] { "highscore", "waveHighscore", "stageHighscore" }.Select(SavedStatistic));
 
         SceneManager.UnloadSceneAsync("gameOver");
         Over(9, 1, 30);

@@ -70,6 +70,21 @@ public abstract class GameTest : IDisposable
         return Ask<GetUserInventoryResult>((ok, fail) => PlayFabClientAPI.GetUserInventory(new GetUserInventoryRequest(), ok, fail)).VirtualCurrency["CR"];
     }
 
+    protected static List<ItemInstance> SavedItems()
+    {
+        return Ask<GetUserInventoryResult>((ok, fail) => PlayFabClientAPI.GetUserInventory(new GetUserInventoryRequest(), ok, fail)).Inventory;
+    }
+
+    protected static int SavedUses(string itemId)
+    {
+        return SavedItems().Where(i => i.ItemId == itemId).Sum(i => i.RemainingUses ?? 0);
+    }
+
+    protected static int SavedStatistic(string name)
+    {
+        return Ask<GetPlayerStatisticsResult>((ok, fail) => PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest(), ok, fail)).Statistics.Single(s => s.StatisticName == name).Value;
+    }
+
     /// <summary>A returning player on this device, then the launch: saved data (terms accepted unless
     /// said, the other flags False unless given), crystals, statistics and inventory items.</summary>
     protected static void Returning(bool terms = true, int crystals = 0, string[] weapons = null, int lives = 0, int triples = 0,
@@ -90,7 +105,7 @@ public abstract class GameTest : IDisposable
         foreach ((string catalog, string id) in items)
             PlayFabClientAPI.PurchaseItem(new PurchaseItemRequest { CatalogVersion = catalog, ItemId = id, Price = 1, VirtualCurrency = "CR" }, null, null);
         Host.Frame();
-        var inventory = Ask<GetUserInventoryResult>((ok, fail) => PlayFabClientAPI.GetUserInventory(new GetUserInventoryRequest(), ok, fail)).Inventory;
+        List<ItemInstance> inventory = SavedItems();
         foreach (string id in more)
             PlayFabClientAPI.ExecuteCloudScript(new ExecuteCloudScriptRequest { FunctionName = "buyConsumable", FunctionParameter = new { itemInstanceId = inventory.First(i => i.ItemId == id).ItemInstanceId } }, null, null);
         Host.Frame();

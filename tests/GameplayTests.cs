@@ -11,12 +11,6 @@ public class GameplayTests : GameTest
     static LevelDesign Level { get { return Get<LevelDesign>("scriptLevel"); } }
     static GameObject[] Tagged(string tag) { return GameObject.FindGameObjectsWithTag(tag); }
 
-    static int BackendCount(string itemId)
-    {
-        return Ask<GetUserInventoryResult>((ok, fail) => PlayFabClientAPI.GetUserInventory(new GetUserInventoryRequest(), ok, fail))
-            .Inventory.Where(i => i.ItemId == itemId).Sum(i => i.RemainingUses ?? 0);
-    }
-
     [Fact]
     public void A_stage_is_thrown_at_hit_and_won_and_the_next_one_starts()
     {
@@ -54,7 +48,7 @@ public class GameplayTests : GameTest
         Returning(triples: 1);
         ToGame(close: false);
         Run("send accessoriesPanel TripleClick", "send accessoriesPanel CloseClick", "frames 2");
-        Assert.Equal((0, 0), (Player.tripleAmount, BackendCount("Triple Crystals")));
+        Assert.Equal((0, 0), (Player.tripleAmount, SavedUses("Triple Crystals")));
         Assert.NotEmpty(Tagged("Cristal"));
         Run("tap", "frames 2", "trigger Crystal(Clone) Weapon", "frames 2");
         Assert.Equal((3, 3), (Player.coin, SavedCrystals()));
@@ -111,8 +105,7 @@ public class GameplayTests : GameTest
         Run("tap", "frames 1", "collide Weapon Weapon", "frames 30");
         Assert.True(Loaded("gameOver"));
         Assert.Equal(("1", "1 - 1"), (Get<Text>("gameOverScore").text, Get<Text>("gameOverStage").text));
-        var statistics = Ask<GetPlayerStatisticsResult>((ok, fail) => PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest(), ok, fail)).Statistics;
-        Assert.Equal(1, statistics.Single(s => s.StatisticName == "highscore").Value);
+        Assert.Equal(1, SavedStatistic("highscore"));
 
         Run("send againButton RestartWaveAndStage", "send againButton OnClickButtonChangeScene", "frames 3");
         Assert.False(Loaded("gameOver"));
@@ -143,7 +136,7 @@ public class GameplayTests : GameTest
         Hit(1);
         Run("tap", "frames 1", "collide Weapon Weapon", "frames 5");
         Assert.True(Controller.GetComponent<WeaponsSpawning>().usedText.activeSelf);
-        Assert.Equal((0, 0), (Player.lifeAmount, BackendCount("Extra Life")));
+        Assert.Equal((0, 0), (Player.lifeAmount, SavedUses("Extra Life")));
         Run("frames 150");
         Assert.False(Loaded("gameOver"));
         Assert.False(Controller.GetComponent<WeaponsSpawning>().usedText.activeSelf);

@@ -19,11 +19,6 @@ public class MenuTests : GameTest
         Run("frames 60", "send terms CheckButton", "send terms AcceptButton", "frames 2", "send terms LogOnFacebook", "frames 40");
     }
 
-    static List<ItemInstance> Inventory()
-    {
-        return Ask<GetUserInventoryResult>((ok, fail) => PlayFabClientAPI.GetUserInventory(new GetUserInventoryRequest(), ok, fail)).Inventory;
-    }
-
     [Fact]
     public void Facebook_log_in_opens_the_account_through_Facebook_sets_the_name_and_opens_the_menu()
     {
@@ -93,11 +88,10 @@ public class MenuTests : GameTest
         Assert.False(Loader.otherFacePanel.activeSelf);
         Assert.Equal("Standard", SavedData()["equippedWeapon"]);
         Assert.Equal(70, SavedCrystals());
-        List<ItemInstance> items = Inventory();
+        List<ItemInstance> items = SavedItems();
         Assert.Contains(items, i => i.DisplayName == "Banana");
         Assert.Equal((2, 1), (items.Single(i => i.ItemId == "Extra Life").RemainingUses, items.Single(i => i.ItemId == "Triple Crystals").RemainingUses));
-        var statistics = Ask<GetPlayerStatisticsResult>((ok, fail) => PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest(), ok, fail)).Statistics;
-        Assert.Equal(2024, statistics.Single(s => s.StatisticName == "Year").Value);
+        Assert.Equal(2024, SavedStatistic("Year"));
     }
 
     [Fact]
@@ -123,8 +117,7 @@ public class MenuTests : GameTest
         Assert.True(reward.locked && RewardInfo.locked);
         Assert.InRange((reward.unlockGiftTime - DateTime.UtcNow).TotalHours, 5.9, 6);
         Assert.Equal("True", SavedData()["locked"]);
-        var statistics = Ask<GetPlayerStatisticsResult>((ok, fail) => PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest(), ok, fail)).Statistics;
-        Assert.Equal(reward.unlockGiftTime.Hour, statistics.Single(s => s.StatisticName == "Hour").Value);
+        Assert.Equal(reward.unlockGiftTime.Hour, SavedStatistic("Hour"));
         Run("send giftButton ClickGiftButton");
         Assert.False(reward.giftPanel.activeSelf);
 

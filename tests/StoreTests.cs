@@ -24,12 +24,6 @@ public class StoreTests : GameTest
         Run("send scriptStore StartDrag", "drag pagesPanel " + dx, "frames 2", "send scriptStore EndDrag", "frames 40");
     }
 
-    static int Uses(string itemId)
-    {
-        return Ask<GetUserInventoryResult>((ok, fail) => PlayFabClientAPI.GetUserInventory(new GetUserInventoryRequest(), ok, fail))
-            .Inventory.Where(i => i.ItemId == itemId).Sum(i => i.RemainingUses ?? 0);
-    }
-
     static int Count(string line) { return Host.Log.Count(l => l == line); }
 
     [Fact]
@@ -126,11 +120,11 @@ public class StoreTests : GameTest
 
         Run("send accessories WaterOfLifeButton", "send accessories YesButton", "frames 2", "send lifeAnim changeState",
             "send accessories WaterOfLifeButton", "send accessories YesButton", "frames 2");
-        Assert.Equal((2, "2", 200, 2), (Player.lifeAmount, Accessories.lifeText.text, Player.coin, Uses("Extra Life")));
+        Assert.Equal((2, "2", 200, 2), (Player.lifeAmount, Accessories.lifeText.text, Player.coin, SavedUses("Extra Life")));
         Assert.True(Accessories.lifeAnim.activeSelf);
         Run("send accessories Crystal3xButton", "send accessories YesButton", "frames 2", "send tripleAnim changeState",
             "send accessories Crystal3xButton", "send accessories YesButton", "frames 2");
-        Assert.Equal((2, "2", 100, 2), (Player.tripleAmount, Accessories.tripleText.text, Player.coin, Uses("Triple Crystals")));
+        Assert.Equal((2, "2", 100, 2), (Player.tripleAmount, Accessories.tripleText.text, Player.coin, SavedUses("Triple Crystals")));
         Assert.Equal(100, SavedCrystals());
 
         Run("send tripleAnim changeState", "send accessories Crystal3xButton", "send accessories NoButton");
@@ -201,7 +195,7 @@ public class StoreTests : GameTest
         string weapon = Player.buyedItems.Last();
         Assert.Contains(weapon, legendary);
         Assert.Equal((total + 2600, true), (Player.coin, Player.starterPack));
-        Assert.Equal(1, Uses(weapon));
+        Assert.Equal(1, SavedUses(weapon));
         Assert.Equal(weapon, Host.Newest("starterPackPanel").transform.GetChild(0).GetChild(0).GetComponent<Image>().sprite.name);
         StandInStore.PayNextPurchase();
         Run("send purchaser BuyNoAds", "frames 2");
