@@ -10,6 +10,7 @@ public class AccessoriesPanel : MonoBehaviour
     public GameObject panel;
     Player player;
     AcessoriesInfo acc;
+    bool tripleSpent;
     public Image activeLife, activeRandom, active3x;
     
     // Start is called before the first frame update
@@ -92,8 +93,10 @@ public class AccessoriesPanel : MonoBehaviour
     {
         DestroyTxt.destroyTrue = false;
 
-        if (acc.tripleCrystals)
+        // A run spends one Triple Crystals item, however often the panel is closed.
+        if (acc.tripleCrystals && !tripleSpent)
         {
+            tripleSpent = true;
             PlayFabClientAPI.ConsumeItem(new ConsumeItemRequest() { ConsumeCount = 1, ItemInstanceId = acc.tripleId },
             result =>
             {

@@ -52,7 +52,7 @@ public class BoomerangScript : MonoBehaviour
     private void Awake()
     {
         this.rb = GetComponent<UnityEngine.Rigidbody2D>();
-        this.gameObjectBoom = gameObject.GetComponent<GameObject>();
+        this.gameObjectBoom = gameObject;
         this.legendaryParticles = gameObject.GetComponent<UnityEngine.ParticleSystem>();
         this.isActive = true;
     }

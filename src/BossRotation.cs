@@ -52,10 +52,8 @@ public class BossRotation : MonoBehaviour
     void PlayRotationPattern(int pattern)
     {
         motor.maxMotorTorque = 100000;
-        // The motor struct is copied into the joint before motorSpeed is updated, so the joint
-        // always runs on the speed from the previous frame.
-        wheelJoint.motor = motor;
         motor.motorSpeed = speedRotation * direction;
+        wheelJoint.motor = motor;
 
         if (!ctrl.death)
         {
@@ -332,10 +330,9 @@ public class BossRotation : MonoBehaviour
                                         speedRotation = 0;
                                         timer = 0;
 
-                                        // Equality is checked only when a swing ends, so a hit
-                                        // count that skips past the threshold between swings keeps
-                                        // the counter in this phase.
-                                        if(amountBoomerang == Mathf.RoundToInt(level.amountBoomerang / 3f))
+                                        // Checked when a swing ends; a hit count at or past the
+                                        // threshold moves the counter on.
+                                        if(amountBoomerang >= Mathf.RoundToInt(level.amountBoomerang / 3f))
                                         {
                                             doctorCounter++;
                                         }
@@ -360,7 +357,7 @@ public class BossRotation : MonoBehaviour
                                         speedRotation = 0;
                                         timer = 0;
 
-                                        if (amountBoomerang == (Mathf.RoundToInt(level.amountBoomerang / 3f) * 2))
+                                        if (amountBoomerang >= (Mathf.RoundToInt(level.amountBoomerang / 3f) * 2))
                                         {
 
                                             doctorCounter++;

@@ -46,6 +46,7 @@ public class CristalDestroy : MonoBehaviour
                 {
                     Debug.Log("Got error updating currency");
                     Debug.Log(error.GenerateErrorReport());
+                    player.coin -= coinAmount;
                 });
                 Destroy(gameObject);
             }

@@ -91,8 +91,8 @@ public class FacebookScript : MonoBehaviour
     {
         FB.API("/me/friends", HttpMethod.GET, result =>
         {
-            // RawResult is cast with no checks for an error, null or a missing "data" key, so a
-            // failed request throws here.
+            // A failed request leaves the friends text as it was.
+            if (!string.IsNullOrEmpty(result.Error) || string.IsNullOrEmpty(result.RawResult)) { Debug.Log(result.Error); return; }
             var dictionary = (Dictionary<string, object>)Json.Deserialize(result.RawResult);
             var friendsList = (List<object>)dictionary["data"];
             FriendsText.text = string.Empty;

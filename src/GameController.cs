@@ -104,12 +104,12 @@ public class GameController : MonoBehaviour
         if(txtSizeUp)
         {
             goTXTWave.SetActive(true);
-            soundFX.sfxShowBoss();
             txtWaveLevel.fontSize += 7;
             txtWaveLevel2.fontSize += 7;
 
             if (timerSizeCD)
             {
+                soundFX.sfxShowBoss();
                 timerSizeCD = false;
                 StartCoroutine(TimerSize());
             }
@@ -232,7 +232,7 @@ public class GameController : MonoBehaviour
                 }
                 else
                 {
-                    obstacle.UseRandomPreset();
+                    random = obstacle.UseRandomPreset();
                 }
             }
         }

@@ -46,9 +46,11 @@ public class ObjectOnEnemy : MonoBehaviour
         presets[10] = new int[12] {3,3,3,0,3,3,3,3,0,3,3,3};
     }
 
-    public void UseRandomPreset()
+    public int UseRandomPreset()
     {
-        SpawnObjects(presets[Random.Range(0,11)]);
+        int preset = Random.Range(0,11);
+        SpawnObjects(presets[preset]);
+        return preset;
     }
     public void UseCustomPreset(int[] custom)
     {
@@ -57,6 +59,7 @@ public class ObjectOnEnemy : MonoBehaviour
 
     void SpawnObjects(int[] objectIndex)
     {
+        objectIndex = (int[])objectIndex.Clone();
         for (int i = 0; i < objectIndex.Length; i++)
         {
             if(objectIndex[i] == 1)

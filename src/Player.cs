@@ -100,8 +100,8 @@ public class Player : MonoBehaviour {
 					PlayFabClientAPI.ExecuteCloudScript(new ExecuteCloudScriptRequest(){FunctionName = "resetMoney", FunctionParameter = new { virtualCurrency = result.VirtualCurrency["CR"] }}, result2 => {
 						PlayFabClientAPI.ExecuteCloudScript(new ExecuteCloudScriptRequest(){FunctionName = "addMoney", FunctionParameter = new { virtualCurrency = coin }}, result3 => {
 
-						}, error => {});
-					}, error => {});
+						}, error => { Debug.LogError(error.GenerateErrorReport()); });
+					}, error => { Debug.LogError(error.GenerateErrorReport()); });
 					//limitador
 					notBuyedItemsCommon = new List<string>(){"Banana","Batrang","Bone","Curved Dagger","Kunai","Lolipop","Nail","Preda","Propeller","Simple Scythe","Skullrang","Slimerang","Spoon","Stick","Wooden Sword"};
 					notBuyedItemsRare =  new List<string>(){"Azulinho","Blessrang","Broomrang","Carrot","Foil","Fork","Gelimar","Grassrang","Halberd","Mace","Stone Sword","Tooth","Toothpick","Joustarang","Canonrang","Lenrang"};
@@ -224,6 +224,7 @@ public class Player : MonoBehaviour {
 	}
 
 	public void LoadPlayer(bool f) {
+			bool loadFaceRequested = loadFace;
 			var request = new GetUserDataRequest() {PlayFabId = f ? FacebookAndPlayFabInfo.faceId: FacebookAndPlayFabInfo.userPlayFabId,Keys = null };
 			PlayFabClientAPI.GetUserData(request, result => {
 			if (result.Data == null || !result.Data.ContainsKey("credits")) {
@@ -247,9 +248,9 @@ public class Player : MonoBehaviour {
 					RewardInfo.locked = rewardLocked;
 				} else {
 					if (SceneManager.GetSceneByName("highscore").isLoaded || SceneManager.GetSceneByName("option").isLoaded){
-						if (!loadFace) {
+						if (!loadFaceRequested) {
 								loader.ActivatePanel(2);
-						} else if (loadFace) {
+						} else if (loadFaceRequested) {
 							equippedWeapon = result.Data["equippedWeapon"].Value;
 							music = result.Data["music"].Value == "False" ? false : true;
 							soundFX = result.Data["soundFX"].Value == "False" ? false : true;
@@ -302,7 +303,7 @@ public class Player : MonoBehaviour {
 			}, error => {	Debug.Log("Got error retrieving user data:");Debug.Log(error.GenerateErrorReport());});
 			//limitador
 			PlayFabClientAPI.GetPlayerStatistics(new GetPlayerStatisticsRequest(), result => {
-				if (!f || (!SceneManager.GetSceneByName("highscore").isLoaded && !SceneManager.GetSceneByName("option").isLoaded) || loadFace){
+				if (!f || (!SceneManager.GetSceneByName("highscore").isLoaded && !SceneManager.GetSceneByName("option").isLoaded) || loadFaceRequested){
 					if (result.Statistics.Count > 0) {
 						for (int i = 0; i < result.Statistics.Count; i++) {
 							switch (result.Statistics[i].StatisticName) {

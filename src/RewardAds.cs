@@ -60,7 +60,7 @@ public class RewardAds : MonoBehaviour
         if (cooldownTime >= 1)
         {
             currentServerTime = currentServerTime.AddSeconds(1);
-            cooldownTime = 0;
+            cooldownTime -= 1;
         }
 
         //Função que pega tempo da playfab, usar apenas uma vez pra comparar lock e cooldownTime
@@ -123,6 +123,7 @@ public class RewardAds : MonoBehaviour
             {
                 Debug.Log("Got error updating currency");
                 Debug.Log(error.GenerateErrorReport());
+                player.coin -= crystalGain;
             });
         }
         else
@@ -136,6 +137,7 @@ public class RewardAds : MonoBehaviour
             {
                 Debug.Log("Got error updating currency");
                 Debug.Log(error.GenerateErrorReport());
+                player.coin -= crystalGain2x;
             });
         }
         
@@ -230,6 +232,7 @@ public class RewardAds : MonoBehaviour
         {
             Debug.Log("Got error updating currency");
             Debug.Log(error.GenerateErrorReport());
+            player.coin -= rewardVideoStore;
         });
         
         player.SavePlayer();

@@ -42,8 +42,8 @@ public class SlimeRotation : MonoBehaviour
     void PlayRotationPattern(int pattern)
     {
         motor.maxMotorTorque = 100000;
-        wheelJoint.motor = motor;
         motor.motorSpeed = speedRotation * direction;
+        wheelJoint.motor = motor;
 
         if (!ctrl.death)
         {

@@ -136,8 +136,8 @@ public class StoreBuy : MonoBehaviour
     player.coin -= this.price;
     randomPanel.SetActive(true);
 
-    // The list removed from depends on the page currently shown, not on the weapon's own tier.
-    int itemType = GameObject.Find("scriptStore").GetComponent<ScrollRectStore>().itemType;
+    // The list removed from is the weapon's own tier, whichever page is shown now.
+    int itemType = player.notBuyedItemsRare.Contains(selectedWeapon) ? 1 : player.notBuyedItemsLegendary.Contains(selectedWeapon) ? 2 : 0;
     switch (itemType)
     {
       case 0:
@@ -176,7 +176,7 @@ public class StoreBuy : MonoBehaviour
     player.coin -= this.randomPrice;
     randomPanel.SetActive(true);
 
-    int itemType = GameObject.Find("scriptStore").GetComponent<ScrollRectStore>().itemType;
+    int itemType = player.notBuyedItemsRare.Contains(selectedRandomWeapon) ? 1 : player.notBuyedItemsLegendary.Contains(selectedRandomWeapon) ? 2 : 0;
     switch (itemType)
     {
       case 0:

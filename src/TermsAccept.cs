@@ -114,6 +114,7 @@ public class TermsAccept : MonoBehaviour
             (error) =>
             {
                 //Falha ao logar no playfab
+                Debug.Log(error.GenerateErrorReport());
             });
         }
     }

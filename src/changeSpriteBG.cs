@@ -45,6 +45,7 @@ public class changeSpriteBG : MonoBehaviour
             }
 
           
+            int usedBefore = usedStages.Count;
             random = Random.Range(0, 5);
 
             if (random == 0 || random == 4)
@@ -141,9 +142,17 @@ public class changeSpriteBG : MonoBehaviour
 
                 tempValue = 0;
             }
+
+            // Nothing left but the background shown: the cycle starts again.
+            if (usedStages.Count == usedBefore)
+            {
+                usedStages.Clear();
+                ChangeSpriteWithBoss();
+                return;
+            }
         }
 
-        switch (random)
+        switch (savedRandom)
         {
             case 0:
                 ambientSFX.AmbientSoundMainMenu();

@@ -83,6 +83,8 @@ public class GameRulesTests : GameTest
         BossRotation doubling = Spawn<BossRotation>("Enemy/Boss/5Eyes");
         BossRotation pause = Spawn<BossRotation>("Enemy/Boss/Peixaralho");
         BossRotation doctor = Spawn<BossRotation>("Enemy/Boss/Doctor");
+        BossRotation twoHitsInOneSwing = Spawn<BossRotation>("Enemy/Boss/Doctor");
+        twoHitsInOneSwing.amountBoomerang = 2;
         Run("frames 150");
         Assert.Equal((1, 20f, 60f), (flip.direction, doubling.speedMax, pause.speedRotation));
         Run("frames 2");
@@ -96,7 +98,7 @@ public class GameRulesTests : GameTest
         Assert.Equal(1, doctor.doctorCounter);
         doctor.amountBoomerang = 2;
         Run("frames 152");
-        Assert.Equal(2, doctor.doctorCounter);
+        Assert.Equal((2, 2), (doctor.doctorCounter, twoHitsInOneSwing.doctorCounter));
         Run("frames 10");
         Assert.True(doctor.speedRotation > 0);
         Assert.Equal(1, doctor.direction);
@@ -108,6 +110,7 @@ public class GameRulesTests : GameTest
         ToGame();
         var background = Get<changeSpriteBG>("Background_Jogo");
         LevelDesign level = Get<LevelDesign>("scriptLevel");
+        string[] ambience = { "ambientHome", "beach", "swamp", "deepOcean", "cavern" };
         for (int i = 0; i < 40; i++)
         {
             level.stage = 1;
@@ -118,6 +121,15 @@ public class GameRulesTests : GameTest
             background.savedRandom = 3;
             background.ChangeSpriteWithBoss();
             Assert.DoesNotContain(background.img.sprite.name, new[] { "Background_Swamp", "Background_DeepOcean" });
+            Assert.Equal(ambience[background.savedRandom], Get<AudioSource>("AmbientSounds").clip.name);
+        }
+        for (int seed = 0; seed < 10; seed++)
+        {
+            background.usedStages = new List<int> { 0, 4, 1, 1, 2, 2, 3 };
+            (background.savedRandom, background.img.sprite) = (3, background.backgrounds[3]);
+            Random.InitState(seed);
+            background.ChangeSpriteWithBoss();
+            Assert.NotEqual("Background_DeepOcean", background.img.sprite.name);
         }
     }
 
@@ -130,14 +142,34 @@ public class GameRulesTests : GameTest
         foreach (GameObject g in GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "Obstacle(Clone)")) Object.Destroy(g);
         Host.Frame();
         int[] slots = { 0, 1, 2, 3, 4, 5, 0, 3, 3, 3, 3, 3 };
+        Random.InitState(7);
+        int roll = Random.Range(1, 4);
+        Random.InitState(7);
         spots.UseCustomPreset(slots);
         Vector3[] crystals = GameObject.FindGameObjectsWithTag("Cristal").Select(c => c.transform.position).ToArray();
         Vector3[] obstacles = GameObject.FindGameObjectsWithTag("Untagged").Where(g => g.name == "Obstacle(Clone)").Select(c => c.transform.position).ToArray();
         Assert.Equal(new[] { spots.positions[0].position, spots.positions[6].position }, obstacles);
         Assert.Contains(spots.positions[2].position, crystals);
         Assert.Contains(spots.positions[4].position, crystals);
-        Assert.InRange(slots[1], 1, 3);
-        Assert.Equal(slots[1] == 3 ? 2 : 3, crystals.Length);
+        Assert.Equal(1, slots[1]);
+        Assert.Equal(roll == 3 ? 2 : 3, crystals.Length);
+    }
+
+    [Fact]
+    public void From_wave_three_the_boomerangs_follow_the_random_obstacle_layout()
+    {
+        ToGame();
+        var controller = Get<GameController>("GameController");
+        LevelDesign level = Get<LevelDesign>("scriptLevel");
+        (level.wave, Player.stageHighScore) = (3, 12);
+        for (int seed = 0; seed < 40; seed++)
+        {
+            Random.InitState(seed);
+            if (Random.Range(0, 11) is not (4 or 7)) continue;
+            Random.InitState(seed);
+            controller.SpawnEnemy();
+            Assert.InRange(level.amountBoomerang, 6, 8);
+        }
     }
 
     [Fact]

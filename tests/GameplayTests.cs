@@ -45,10 +45,12 @@ public class GameplayTests : GameTest
     public void A_crystal_gives_one_or_three_with_triple_crystals_which_closing_the_panel_spends()
     {
         Random.InitState(3);
-        Returning(triples: 1);
+        Returning(triples: 2);
         ToGame(close: false);
         Run("send accessoriesPanel TripleClick", "send accessoriesPanel CloseClick", "frames 2");
-        Assert.Equal((0, 0), (Player.tripleAmount, SavedUses("Triple Crystals")));
+        Get<AccessoriesPanel>("accessoriesPanel").panel.SetActive(true);
+        Run("send accessoriesPanel CloseClick", "frames 2");
+        Assert.Equal((1, 1), (Player.tripleAmount, SavedUses("Triple Crystals")));
         Assert.NotEmpty(Tagged("Cristal"));
         Run("tap", "frames 2", "trigger Crystal(Clone) Weapon", "frames 2");
         Assert.Equal((3, 3), (Player.coin, SavedCrystals()));

@@ -43,6 +43,7 @@ public class StoreTests : GameTest
         Run("send Carrot OnClickEquipWeapon Carrot");
         StoreBuy buy = Get<StoreBuy>("ButtonBuyWeapon");
         Assert.Equal(("shadow", 800, "800"), (Store.preview.sprite.name, buy.price, buy.priceGreen1.text));
+        Page(1200);
         Run("send ButtonBuyWeapon OnClickButtonBuySelectedItem", "frames 2");
         Assert.Equal(("Carrot", 1200, 1200), (Player.equippedWeapon, Player.coin, SavedCrystals()));
         Assert.Contains("Carrot", Player.buyedItems);
@@ -52,6 +53,7 @@ public class StoreTests : GameTest
         Run("frames 101");
         Assert.False(Store.randomPanel.activeSelf);
 
+        Page(-1200);
         string[] rare = Player.notBuyedItemsRare.ToArray();
         Run("send scriptStore OnClickButtonBuyRandomItem", "frames 2");
         string won = Player.buyedItems.Last();
