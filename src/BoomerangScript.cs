@@ -6,27 +6,27 @@ using PlayFab.ClientModels;
 
 public class BoomerangScript : MonoBehaviour
 {
-    public UnityEngine.Rigidbody2D rb;
+    public Rigidbody2D rb;
     private int index = 1;
-    public UnityEngine.PolygonCollider2D halfCollider;
-    public UnityEngine.PolygonCollider2D boomerangCollider;
-    [UnityEngine.SerializeField]
-    private UnityEngine.Vector2 throwForce;
-    [UnityEngine.SerializeField]
-    private UnityEngine.Vector2 impulsePoint1;
-    [UnityEngine.SerializeField]
-    private UnityEngine.Vector2 impulsePoint2;
-    [UnityEngine.SerializeField]
-    private UnityEngine.Vector2 impulsePoint3;    
-    [UnityEngine.SerializeField]
-    private UnityEngine.Vector2 impulsePoint4;
+    public PolygonCollider2D halfCollider;
+    public PolygonCollider2D boomerangCollider;
+    [SerializeField]
+    private Vector2 throwForce;
+    [SerializeField]
+    private Vector2 impulsePoint1;
+    [SerializeField]
+    private Vector2 impulsePoint2;
+    [SerializeField]
+    private Vector2 impulsePoint3;    
+    [SerializeField]
+    private Vector2 impulsePoint4;
     public GameObject gameObjectBoom;
-    public UnityEngine.Vector3[] bPoints = new UnityEngine.Vector3[10];
-    public UnityEngine.ParticleSystem hitParticles;
-    public UnityEngine.ParticleSystem legendaryParticles;
-    public UnityEngine.Touch touch;
+    public Vector3[] bPoints = new Vector3[10];
+    public ParticleSystem hitParticles;
+    public ParticleSystem legendaryParticles;
+    public Touch touch;
     [Header("Kick Impulse Force")]
-    public UnityEngine.Vector2 kickForce;
+    public Vector2 kickForce;
     public float rotationSpeed;
 
     public bool activeRotation;
@@ -34,13 +34,13 @@ public class BoomerangScript : MonoBehaviour
     public bool scoreUp;
     private bool collided;
 
-    [UnityEngine.SerializeField]
+    [SerializeField]
     private float boomerangSpeed;
 
     private bool result;
 
-    public UnityEngine.Vector3 bStart;
-    public UnityEngine.Vector3 bTarget;
+    public Vector3 bStart;
+    public Vector3 bTarget;
 
     private SoundEffects soundFX;
     private Player player;
@@ -51,9 +51,9 @@ public class BoomerangScript : MonoBehaviour
 
     private void Awake()
     {
-        this.rb = GetComponent<UnityEngine.Rigidbody2D>();
+        this.rb = GetComponent<Rigidbody2D>();
         this.gameObjectBoom = gameObject;
-        this.legendaryParticles = gameObject.GetComponent<UnityEngine.ParticleSystem>();
+        this.legendaryParticles = gameObject.GetComponent<ParticleSystem>();
         this.isActive = true;
     }
 
@@ -62,7 +62,7 @@ public class BoomerangScript : MonoBehaviour
         this.soundFX = GameObject.Find("SoundEffects").GetComponent<SoundEffects>();
         this.player = GameObject.Find("scriptSave").GetComponent<Player>();
         this.optionsInfo = GameObject.Find("OptionsInfo").GetComponent<OptionsInfo>();
-        this.hitParticles = GetComponent<UnityEngine.ParticleSystem>();
+        this.hitParticles = GetComponent<ParticleSystem>();
         this.acc = GameObject.Find("AcessoriesInfo").GetComponent<AcessoriesInfo>();
         this.ctrl = GameObject.Find("GameController").GetComponent<GameController>();
     }
@@ -71,7 +71,7 @@ public class BoomerangScript : MonoBehaviour
     {
         if (acc.panel.panel.activeSelf == false)
         {
-            if (UnityEngine.Input.GetMouseButtonDown(0) || touch.tapCount > 0)
+            if (Input.GetMouseButtonDown(0) || touch.tapCount > 0)
             {
                 if(ctrl.bossText == false)
                 {
@@ -98,11 +98,11 @@ public class BoomerangScript : MonoBehaviour
         }
         if(activeRotation)
         {
-            transform.Rotate(new UnityEngine.Vector3(0, 0, this.rotationSpeed));
+            transform.Rotate(new Vector3(0, 0, this.rotationSpeed));
         }
     }
 
-    private void OnCollisionEnter2D(UnityEngine.Collision2D collision)
+    private void OnCollisionEnter2D(Collision2D collision)
     {
         if (collision.collider.tag == "Slime" && collided == false)
         {
@@ -122,7 +122,7 @@ public class BoomerangScript : MonoBehaviour
 
                     this.collided = true;
                     rb.velocity = new Vector2(0, 0);
-                    rb.AddForce(kickForce, UnityEngine.ForceMode2D.Impulse);
+                    rb.AddForce(kickForce, ForceMode2D.Impulse);
                     Destroy(boomerangCollider);
                     Destroy(halfCollider);
                     rb.gravityScale = 1f;
@@ -135,7 +135,7 @@ public class BoomerangScript : MonoBehaviour
                     acc.extraLife = false;
                     this.collided = true;
                     rb.velocity = new Vector2(0, 0);
-                    rb.AddForce(kickForce, UnityEngine.ForceMode2D.Impulse);
+                    rb.AddForce(kickForce, ForceMode2D.Impulse);
                     Destroy(boomerangCollider);
                     Destroy(halfCollider);
                     rotationSpeed = -20f;
@@ -181,7 +181,7 @@ public class BoomerangScript : MonoBehaviour
             {
                 this.collided = true;
                 rb.velocity = new Vector2(0, 0);
-                rb.AddForce(kickForce, UnityEngine.ForceMode2D.Impulse);
+                rb.AddForce(kickForce, ForceMode2D.Impulse);
                 Destroy(boomerangCollider);
                 Destroy(halfCollider);
                 rotationSpeed = -20f;
@@ -195,7 +195,7 @@ public class BoomerangScript : MonoBehaviour
                 acc.extraLife = false;
                 this.collided = true;
                 rb.velocity = new Vector2(0, 0);
-                rb.AddForce(kickForce, UnityEngine.ForceMode2D.Impulse);
+                rb.AddForce(kickForce, ForceMode2D.Impulse);
                 Destroy(boomerangCollider);
                 Destroy(halfCollider);
                 rotationSpeed = -20f;

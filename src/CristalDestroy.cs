@@ -33,7 +33,7 @@ public class CristalDestroy : MonoBehaviour
                 this.hasCollider = true;
                 this.soundFX.BoomerangHitCrystal();
                 player.coin += coinAmount;
-                PlayFabClientAPI.AddUserVirtualCurrency(new PlayFab.ClientModels.AddUserVirtualCurrencyRequest()
+                PlayFabClientAPI.AddUserVirtualCurrency(new AddUserVirtualCurrencyRequest()
                 {
                     Amount = coinAmount,
                     VirtualCurrency = "CR"

@@ -1,4 +1,7 @@
+using System.Collections.Generic;
 using UnityEngine;
+using PlayFab;
+using PlayFab.ClientModels;
 
 public class Highscore : MonoBehaviour {
 
@@ -13,24 +16,24 @@ public class Highscore : MonoBehaviour {
         if(player.highscore > player.savedScore){
             newRecordScore.SetActive(true);
             player.savedScore = player.highscore;
-            PlayFab.ClientModels.UpdatePlayerStatisticsRequest advengerRequest = new PlayFab.ClientModels.UpdatePlayerStatisticsRequest()
+            UpdatePlayerStatisticsRequest advengerRequest = new UpdatePlayerStatisticsRequest()
             {
-                Statistics = new System.Collections.Generic.List<PlayFab.ClientModels.StatisticUpdate>()
+                Statistics = new List<StatisticUpdate>()
     {
-        new PlayFab.ClientModels.StatisticUpdate { StatisticName = "highscore" , Value = player.highscore}
+        new StatisticUpdate { StatisticName = "highscore" , Value = player.highscore}
     }
             };
-            PlayFab.PlayFabClientAPI.UpdatePlayerStatistics(advengerRequest, result => Debug.Log("User statistics updated"), error => Debug.LogError(error.GenerateErrorReport()));
+            PlayFabClientAPI.UpdatePlayerStatistics(advengerRequest, result => Debug.Log("User statistics updated"), error => Debug.LogError(error.GenerateErrorReport()));
             if (FacebookAndPlayFabInfo.isLoggedOnPlayFab)
             {
-                PlayFab.ClientModels.UpdatePlayerStatisticsRequest facebookRequest = new PlayFab.ClientModels.UpdatePlayerStatisticsRequest()
+                UpdatePlayerStatisticsRequest facebookRequest = new UpdatePlayerStatisticsRequest()
                 {
-                    Statistics = new System.Collections.Generic.List<PlayFab.ClientModels.StatisticUpdate>()
+                    Statistics = new List<StatisticUpdate>()
             {
-                new PlayFab.ClientModels.StatisticUpdate { StatisticName = "Score" , Value = player.highscore}
+                new StatisticUpdate { StatisticName = "Score" , Value = player.highscore}
             }
                 };
-                PlayFab.PlayFabClientAPI.UpdatePlayerStatistics(facebookRequest, result => Debug.Log("User statistics updated"), error => Debug.LogError(error.GenerateErrorReport()));
+                PlayFabClientAPI.UpdatePlayerStatistics(facebookRequest, result => Debug.Log("User statistics updated"), error => Debug.LogError(error.GenerateErrorReport()));
             }
 
         }
@@ -38,15 +41,15 @@ public class Highscore : MonoBehaviour {
             newRecordWave.SetActive (true);
             player.savedWaveScore = player.waveHighscore;
             player.savedStageScore = player.stageHighScore;
-            PlayFab.ClientModels.UpdatePlayerStatisticsRequest request = new PlayFab.ClientModels.UpdatePlayerStatisticsRequest()
+            UpdatePlayerStatisticsRequest request = new UpdatePlayerStatisticsRequest()
             {
-                Statistics = new System.Collections.Generic.List<PlayFab.ClientModels.StatisticUpdate>()
+                Statistics = new List<StatisticUpdate>()
                 {
-                new PlayFab.ClientModels.StatisticUpdate { StatisticName = "stageHighscore" , Value = player.stageHighScore},
-                new PlayFab.ClientModels.StatisticUpdate { StatisticName = "waveHighscore" , Value = player.waveHighscore}
+                new StatisticUpdate { StatisticName = "stageHighscore" , Value = player.stageHighScore},
+                new StatisticUpdate { StatisticName = "waveHighscore" , Value = player.waveHighscore}
                 }
             };
-            PlayFab.PlayFabClientAPI.UpdatePlayerStatistics(request, result => Debug.Log("User statistics updated"), error => Debug.LogError(error.GenerateErrorReport()));
+            PlayFabClientAPI.UpdatePlayerStatistics(request, result => Debug.Log("User statistics updated"), error => Debug.LogError(error.GenerateErrorReport()));
 
         }
     }

@@ -195,10 +195,10 @@ public class ObjectOnEnemy : MonoBehaviour
                 randomPositionObstacle = 0;
             }
             RespawnCrystal();
-            randomIncrementCrystal = UnityEngine.Random.Range(1, 3);
+            randomIncrementCrystal = Random.Range(1, 3);
             randomPositionObstacle = randomPositionObstacle + randomIncrementCrystal;
             RespawnCrystal();
-            randomIncrementCrystal = UnityEngine.Random.Range(1, 3);
+            randomIncrementCrystal = Random.Range(1, 3);
             randomPositionObstacle = randomPositionObstacle + randomIncrementCrystal;
             RespawnCrystal();
         }
@@ -213,13 +213,13 @@ public class ObjectOnEnemy : MonoBehaviour
                 randomPositionObstacle = 0;
             }
             RespawnCrystal();
-            randomIncrementCrystal = UnityEngine.Random.Range(1, 3);
+            randomIncrementCrystal = Random.Range(1, 3);
             randomPositionObstacle = randomPositionObstacle + randomIncrementCrystal;
             RespawnCrystal();
         }
         else if (level.amountCrystal == 1)
         {
-                randomIncrementCrystal = UnityEngine.Random.Range(1, 3);
+                randomIncrementCrystal = Random.Range(1, 3);
                 randomPositionObstacle = randomPositionObstacle + randomIncrementCrystal;
                 RespawnCrystal();
         }

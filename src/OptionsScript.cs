@@ -33,7 +33,7 @@ public class OptionsScript : MonoBehaviour {
 
 	void Start () {
         Resources.UnloadUnusedAssets();
-        System.GC.Collect();
+        GC.Collect();
 
         music = GameObject.Find("musicGame").GetComponent<AudioSource>();
         soundFX = GameObject.Find("SoundEffects").GetComponent<SoundEffects>();

@@ -45,7 +45,7 @@ public class Player : MonoBehaviour {
 		month = 1;
 		day = 1;
 		Resources.UnloadUnusedAssets();
-		System.GC.Collect();
+		GC.Collect();
 	}
 	
 	public void SavePlayer() {

@@ -8,7 +8,7 @@ public class WeaponsSpawning : MonoBehaviour
 {
     [Header("Spawn Position")]
     [SerializeField]
-    private UnityEngine.Vector3 boomerangSpawnPosition;
+    private Vector3 boomerangSpawnPosition;
     [Header("Weapons")]
     public Sprite[] weaponSprites;
     public GameObject weapon;
