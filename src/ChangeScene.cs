@@ -34,10 +34,10 @@ public class ChangeScene : MonoBehaviour
 
     private void UnloadScene()
     {
-        foreach (GameObject que in GameObject.FindGameObjectsWithTag("Unload")){
+        foreach (GameObject unloadObject in GameObject.FindGameObjectsWithTag("Unload")){
             // The sprite is cleared before the object is deactivated.
-            que.GetComponent<Image>().sprite = null;
-            que.SetActive(false);
+            unloadObject.GetComponent<Image>().sprite = null;
+            unloadObject.SetActive(false);
         }
         SceneManager.UnloadSceneAsync(unloadName);
         if(unloadName == "gameOver")

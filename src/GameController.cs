@@ -59,9 +59,9 @@ public class GameController : MonoBehaviour
         spriteBG = GameObject.Find("Background_Jogo").GetComponent<changeSpriteBG>();
         soundFX = GameObject.Find("SoundEffects").GetComponent<SoundEffects>();
 
-        GameObject[] slimes_ = GameObject.FindGameObjectsWithTag("Slime");
+        GameObject[] slimes = GameObject.FindGameObjectsWithTag("Slime");
 
-        foreach (GameObject enemy in slimes_)
+        foreach (GameObject enemy in slimes)
         {
             if(enemy.GetComponent<SlimeRotation>() != null || enemy.GetComponent<BossRotation>() != null)
             {

@@ -16,14 +16,14 @@ public class Highscore : MonoBehaviour {
         if(player.highscore > player.savedScore){
             newRecordScore.SetActive(true);
             player.savedScore = player.highscore;
-            UpdatePlayerStatisticsRequest advengerRequest = new UpdatePlayerStatisticsRequest()
+            UpdatePlayerStatisticsRequest highscoreRequest = new UpdatePlayerStatisticsRequest()
             {
                 Statistics = new List<StatisticUpdate>()
     {
         new StatisticUpdate { StatisticName = "highscore" , Value = player.highscore}
     }
             };
-            PlayFabClientAPI.UpdatePlayerStatistics(advengerRequest, result => Debug.Log("User statistics updated"), error => Debug.LogError(error.GenerateErrorReport()));
+            PlayFabClientAPI.UpdatePlayerStatistics(highscoreRequest, result => Debug.Log("User statistics updated"), error => Debug.LogError(error.GenerateErrorReport()));
             if (FacebookAndPlayFabInfo.isLoggedOnPlayFab)
             {
                 UpdatePlayerStatisticsRequest facebookRequest = new UpdatePlayerStatisticsRequest()

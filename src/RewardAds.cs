@@ -27,7 +27,7 @@ public class RewardAds : MonoBehaviour
     private GetTimeRequest request = new GetTimeRequest();
     public TimeData timeData;
     private Player player;
-    private bool CheckFuck;
+    private bool timeDataRead;
     private bool twice;
 
     public Animator animCrystalStore;
@@ -48,11 +48,11 @@ public class RewardAds : MonoBehaviour
     void Update()
     {
         //Pegar informações da time data somente uma vez e colocar depois nas variáveis de lock e unlower time
-        if(!CheckFuck && FacebookAndPlayFabInfo.gotServerTime)
+        if(!timeDataRead && FacebookAndPlayFabInfo.gotServerTime)
         {
             unlockGiftTime = timeData.rewardTime;
             locked = timeData.locked;
-            CheckFuck = true;
+            timeDataRead = true;
         }
         
         //Somar 1 segundo ao tempo do servidor a cada segundo

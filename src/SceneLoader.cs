@@ -84,7 +84,7 @@ public class SceneLoader : MonoBehaviour
         }
     }
 
-    public void DesnecessarioPraPorraIssoAqui()
+    public void LoadMainMenu()
     {
         StartCoroutine(Wait());
     }

@@ -106,7 +106,7 @@ public class TermsAccept : MonoBehaviour
                 // LoadPlayer(true) runs here and again in CollectLoggedUserInfoCallback once the
                 // Graph data arrives.
                 player.LoadPlayer(true);
-                loader.DesnecessarioPraPorraIssoAqui();
+                loader.LoadMainMenu();
                 player.terms = true;
                 Destroy(facePanel);
 
@@ -179,7 +179,7 @@ public class TermsAccept : MonoBehaviour
     /// </summary>
     public void PlayAsGuest()
     {
-        loader.DesnecessarioPraPorraIssoAqui();
+        loader.LoadMainMenu();
         Destroy(facePanel);
     }
 

@@ -13,7 +13,7 @@ public class changeSpriteBG : MonoBehaviour
     public int random;
     public int savedRandom;
 
-    int tempValue;
+    int timesUsed;
 
     public List<int> usedStages = new List<int>();
         
@@ -78,22 +78,22 @@ public class changeSpriteBG : MonoBehaviour
                             {
                                 if (usedStages[j] == i)
                                 {
-                                    tempValue++;
+                                    timesUsed++;
                                 }
                             }
 
-                            if (tempValue < 2 && i != savedRandom)
+                            if (timesUsed < 2 && i != savedRandom)
                             {
                                 img.sprite = backgrounds[i];
 
                                 savedRandom = i;
                                 usedStages.Add(i);
-                                tempValue = 0;
+                                timesUsed = 0;
                                 break;
                             }
                         }
 
-                        tempValue = 0;
+                        timesUsed = 0;
                     }
                 }
             }
@@ -103,11 +103,11 @@ public class changeSpriteBG : MonoBehaviour
                 {
                     if (usedStages[j] == random)
                     {
-                        tempValue++;
+                        timesUsed++;
                     }
                 }
 
-                if (tempValue < 2 && random != savedRandom)
+                if (timesUsed < 2 && random != savedRandom)
                 {
                     img.sprite = backgrounds[random];
 
@@ -122,25 +122,25 @@ public class changeSpriteBG : MonoBehaviour
                         {
                             if (usedStages[j] == i)
                             {
-                                tempValue++;
+                                timesUsed++;
                             }
                         }
 
-                        if (tempValue < 2 && i != savedRandom)
+                        if (timesUsed < 2 && i != savedRandom)
                         {
                             img.sprite = backgrounds[i];
 
                             savedRandom = i;
                             usedStages.Add(i);
-                            tempValue = 0;
+                            timesUsed = 0;
                             break;
                         }
 
-                        tempValue = 0;
+                        timesUsed = 0;
                     }
                 }
 
-                tempValue = 0;
+                timesUsed = 0;
             }
 
             // Nothing left but the background shown: the cycle starts again.
