@@ -75,7 +75,7 @@ public class AccessoryButton : MonoBehaviour
       else
       {
         randomIndicator.transform.GetChild(0).GetComponent<Image>().sprite = off;
-        onOffTXT.text = "OFF"; ;
+        onOffTXT.text = "OFF";
       }
     }
     else
@@ -188,7 +188,7 @@ public class AccessoryButton : MonoBehaviour
           else
           {
             randomIndicator.transform.GetChild(0).GetComponent<Image>().sprite = off;
-            onOffTXT.text = ("OFF");
+            onOffTXT.text = "OFF";
           }
         }, error => Debug.Log(error.GenerateErrorReport()));
       }

@@ -95,7 +95,7 @@ public class BossRotation : MonoBehaviour
                         {
                             // The directionChange flag makes the flip happen only on the first
                             // frame of the 3 to 5 second window, not on every frame.
-                            direction = !directionChange ? direction *= -1 : direction;
+                            direction = !directionChange ? direction * -1 : direction;
                             directionChange = true;
                             speedRotation = speedMin;
                         }
@@ -211,7 +211,7 @@ public class BossRotation : MonoBehaviour
                             timer = 0;
                             speedRotation = speedMin;
                             intRandom += 1;
-                            direction = intRandom % 2 != 0 ? direction *= -1 : direction;
+                            direction = intRandom % 2 != 0 ? direction * -1 : direction;
                         }
                     }
                     break;

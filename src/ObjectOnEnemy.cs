@@ -73,23 +73,23 @@ public class ObjectOnEnemy : MonoBehaviour
         {
             if (objectIndex[i] == 0)
             {
-               GameObject newObstacle = Instantiate(obstaclePrefab, positions[i].position,positions[i].rotation * new Quaternion(0, 0, 180, 0));
+               Instantiate(obstaclePrefab, positions[i].position,positions[i].rotation * new Quaternion(0, 0, 180, 0));
 
             }
             else
             if (objectIndex[i] == 1)
             {
-                GameObject newCrystal = Instantiate(crystalPrefab, positions[i].position, positions[i].rotation * new Quaternion(0, 0, 180, 0));  
+                Instantiate(crystalPrefab, positions[i].position, positions[i].rotation * new Quaternion(0, 0, 180, 0));  
             }
             else
             if (objectIndex[i] == 2)
             {
-                GameObject newCrystal = Instantiate(crystalPrefab, positions[i].position, positions[i].rotation * new Quaternion(0, 0, 180, 0));
+                Instantiate(crystalPrefab, positions[i].position, positions[i].rotation * new Quaternion(0, 0, 180, 0));
             }
             else
             if (objectIndex[i] == 4)
             {
-                GameObject newCrystal = Instantiate(crystalPrefab, positions[i].position, positions[i].rotation * new Quaternion(0, 0, 180, 0));
+                Instantiate(crystalPrefab, positions[i].position, positions[i].rotation * new Quaternion(0, 0, 180, 0));
             }
         }
     }

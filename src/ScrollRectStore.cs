@@ -34,7 +34,7 @@ public class ScrollRectStore : MonoBehaviour
     otherDistance = new float[pagesLenght];
     // Page spacing is taken from the first two pages, so at least two equally spaced pages are
     // needed.
-    pagesDistance = (int)Mathf.Abs(pagesStore[1].GetComponent<RectTransform>().anchoredPosition.x - pagesStore[0].GetComponent<RectTransform>().anchoredPosition.x);
+    pagesDistance = (int)Mathf.Abs(pagesStore[1].anchoredPosition.x - pagesStore[0].anchoredPosition.x);
     startPos = panel.transform.position.x;
   }
 
