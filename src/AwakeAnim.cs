@@ -5,15 +5,15 @@ using UnityEngine;
 /// </summary>
 public class AwakeAnim : MonoBehaviour
 {
-  public Animator lalaAnim;
+  public Animator crystalAnim;
 
   void Awake()
   {
-    lalaAnim = GetComponent<Animator>();
+    crystalAnim = GetComponent<Animator>();
   }
 
   void Start()
   {
-    lalaAnim.Play("Crystal Anim");
+    crystalAnim.Play("Crystal Anim");
   }
 }

@@ -5,11 +5,11 @@ public class DeathAnimationEnd : MonoBehaviour
 {
     [SerializeField] private List<GameObject> bodies = new List<GameObject>();
     private Animator slimeAnimator;
-    private GameController gameControllerObj;
+    private GameController gameController;
 
     void Start()
     {
-        gameControllerObj = GameObject.Find("GameController").GetComponent<GameController>();
+        gameController = GameObject.Find("GameController").GetComponent<GameController>();
 
         GameObject[] slimes = GameObject.FindGameObjectsWithTag("Slime");
         foreach (var slime in slimes)
@@ -25,7 +25,7 @@ public class DeathAnimationEnd : MonoBehaviour
 
     public void EndAnimation()
     {
-        gameControllerObj.StartGameOverSequence(true);
+        gameController.StartGameOverSequence(true);
     }
 
     public void StartAnim() {
